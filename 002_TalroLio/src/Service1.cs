@@ -310,7 +310,7 @@ namespace TalroLio
                 reader.Close();
             }
 
-            string decryptedPassword = EASy_HL7Parser.Crypto4.Decrypt(formMySQLRootPassword);
+            string decryptedPassword = BelroVio.Crypto4.Decrypt(formMySQLRootPassword);
             
             string connectionString = string.Empty;
 
