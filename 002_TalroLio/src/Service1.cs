@@ -341,12 +341,20 @@ namespace TalroLio
         #region Timer callback
         /// <summary>
         /// Runs on a thread-pool thread. A pass longer than one second overlaps the next one, since
-        /// System.Threading.Timer does not wait for the callback to return.
+        /// System.Threading.Timer does not wait for the callback to return. An exception here would
+        /// end the whole process, so the EKG pass swallows its own, as ParseHL7Data does.
         /// </summary>
         private void timerParseHL7Data_Tick(object sender)
         {
             //Parse HL7 Data 
             ParseHL7Data(ODConnectionString);
+
+            try
+            {
+                ParseEKGWaveformData(ODConnectionString);
+            }
+            catch
+            { }
         }
         #endregion Timer callback
 
