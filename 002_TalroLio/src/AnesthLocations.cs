@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using DataConnectionBase;
+using MySql.Data.MySqlClient;
 using OpenDentBusiness;
 using TalroLio.Crud;
 
@@ -124,9 +125,7 @@ namespace TalroLio {
             {
                 return Meth.GetObject<AnesthLocation>(MethodBase.GetCurrentMethod(), LocationNum);
             }                
-            string command = "SELECT * FROM anesthlocation ORDER BY LocationNum";
-
-            return AnesthLocationCrud.SelectOne(command);
+            return AnesthLocationCrud.SelectOne(LocationNum);
         }
 
 		public static List<AnesthLocation> CreateObjects(){
@@ -147,9 +146,9 @@ namespace TalroLio {
                 return Meth.GetObject<List<AnesthLocation>>(MethodBase.GetCurrentMethod(),LocationNums);
             }
 
-            string command = "SELECT * FROM anesthlocation ORDER BY LocationName";
+            string command = "SELECT * FROM anesthlocation WHERE FIND_IN_SET(LocationNum, @LocationNums) ORDER BY LocationName";
 
-            return AnesthLocationCrud.SelectMany(command);
+            return AnesthLocationCrud.TableToList(DataCore.GetTable(command, new MySqlParameter("@LocationNums", string.Join(",", LocationNums))));
         }
 
         public static long Insert(AnesthLocation location)
@@ -199,7 +198,7 @@ namespace TalroLio {
 				return Meth.GetLong(MethodBase.GetCurrentMethod(),provNum);
 			}
 
-			string command = "SELECT LocationNum FROM anesthlocation WHERE ProviderNum = '" + DataConnectionBase.SOut.Long(provNum) + "'";
+			string command = "SELECT LocationNum FROM anesthprovider WHERE ProviderNum = '" + DataConnectionBase.SOut.Long(provNum) + "'";
 
 			long num = Convert.ToInt64(DataCore.GetScalar(command));
 			return num;

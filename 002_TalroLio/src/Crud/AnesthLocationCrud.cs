@@ -153,7 +153,7 @@ namespace TalroLio.Crud{
 				+"','"+SOut.String(anesthMed[i].QtyOnHand)
 				+"','"+SOut.Long(anesthlocation.LocationNum)+"',"
 				+"'"+SOut.String(anesthMed[i].DEASchedule)+"',"
-				+"'"+anesthMed[i].IsInhalAgent.ToString()+"')";
+				+"'"+SOut.Bool(anesthMed[i].IsInhalAgent)+"')";
 				DataCore.NonQ(command);
 			}
 			// The same key is returned whichever key path was taken above.
