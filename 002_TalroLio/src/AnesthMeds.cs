@@ -1,5 +1,6 @@
 using CodeBase;
 using DataConnectionBase;
+using MySql.Data.MySqlClient;
 using TalroLio.Crud;
 using OpenDentBusiness;
 using System;
@@ -475,7 +476,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             }
 
             string command = "INSERT INTO anesthmedsintake(IntakeDate,AnesthMedName,Qty,SupplierIDNum,InvoiceNum,LotNum,ExpDate,LocationNum)" +
-                             "values('" + MiscData.GetNowDateTime().ToString("yyyy-MM-dd hh:mm:ss") + "','" +
+                             "values('" + MiscData.GetNowDateTime().ToString("yyyy-MM-dd HH:mm:ss") + "','" +
                              SOut.String(anesthMedName) + "'," +
                              SOut.Double(qty, false, false) + ",'" +
                              SOut.String(supplier) + "','" +
@@ -739,9 +740,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                 return;
             }
 
-            string locationName = GetLocationName(anesthMedName);
-
-            long AnestheticMedNum = GetAnesthMedNum(locationName);
+            long LocationNum = GetMedLocationNum(anesthMedName);
 
             long AnestheticMedNumber = GetAnesthMedNumber(anesthMedName);
 
@@ -749,7 +748,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
 
             total = qty + qtyOnHand;
 
-            string command = "UPDATE anesthmedsinventorycount SET QtyOnHand = '" + SOut.Double(total, false, false) + "' WHERE AnestheticMedNum = '" + SOut.Long(AnestheticMedNum) + "' AND LocationNum = '" + SOut.Long(AnestheticMedNumber) + "'";
+            string command = "UPDATE anesthmedsinventorycount SET QtyOnHand = '" + SOut.Double(total, false, false) + "' WHERE AnestheticMedNum = '" + SOut.Long(AnestheticMedNumber) + "' AND LocationNum = '" + SOut.Long(LocationNum) + "'";
 
             DataCore.GetScalar(command);
         }
@@ -825,11 +824,10 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
 
             DataCore.GetScalar(command);
 
-            // The delete is filtered only by the record. It removes every anesthmedsgiven row for
-            // this record, whatever the drug.
-            command = "DELETE FROM anesthmedsgiven WHERE AnestheticRecordNum = " + SOut.Long(anestheticRecordNum);
+            // Only this dose's row is removed, found by name, time stamp and record.
+            command = "DELETE FROM anesthmedsgiven WHERE AnestheticRecordNum = " + SOut.Long(anestheticRecordNum) + " AND AnesthMedName = @AnesthMedName AND DoseTimeStamp = @DoseTimeStamp";
 
-            DataCore.GetScalar(command);
+            DataCore.GetScalar(command, new MySqlParameter("@AnesthMedName", anesthMedName), new MySqlParameter("@DoseTimeStamp", TimeStamp));
         }
 
 
@@ -1509,13 +1507,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             string command = "SELECT ShowHiddenMeds from anesthlocation WHERE LocationNum = '" + SOut.Long(LocationNum) + "'";
             string AnesthShowHiddenMeds = DataCore.GetScalar(command);
 
-            // The result is true only when the lookup returns an empty string. Any stored value,
-            // including one meaning false, returns false.
-            if (AnesthShowHiddenMeds == string.Empty)
-            {
-                return true;
-            }
-            return false;
+            return SIn.Bool(AnesthShowHiddenMeds);
         }
 
         ///<summary></summary>
@@ -1528,9 +1520,8 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
 
             string command = "SELECT ShowHiddenMeds from anesthlocation";
 
-            // DataCore.NonQ runs the SELECT as a non-query, and its return value is converted to a
-            // bool.
-            return Convert.ToBoolean(DataCore.NonQ(command));
+            // The flag of the first row the query returns.
+            return SIn.Bool(DataCore.GetScalar(command));
         }
 
 

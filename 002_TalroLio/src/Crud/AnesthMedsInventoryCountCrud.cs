@@ -50,6 +50,7 @@ namespace TalroLio.Crud{
 				anesthMedsInventoryCount.IsEmergencyMed    = SIn.Bool  (table.Rows[i]["IsEmergencyMed"].ToString());
 				anesthMedsInventoryCount.IsOralMed         = SIn.Bool  (table.Rows[i]["IsOralMed"].ToString());
 				anesthMedsInventoryCount.IsInhalAgent      = SIn.Bool  (table.Rows[i]["IsInhalAgent"].ToString());
+				anesthMedsInventoryCount.Hidden            = SIn.Bool  (table.Rows[i]["Hidden"].ToString());
 				anesthMedsInventoryCount.IsPumpMed         = SIn.Bool  (table.Rows[i]["IsPumpMed"].ToString());
 				anesthMedsInventoryCount.IsIVMed           = SIn.Bool  (table.Rows[i]["IsIVMed"].ToString());
 				retVal.Add(anesthMedsInventoryCount);
