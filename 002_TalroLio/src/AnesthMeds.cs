@@ -1018,7 +1018,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
 
             string command = "SELECT AnestheticMedNum FROM anesthmedsinventory WHERE AnesthMedName = '" + SOut.String(inhalAgentName) + "'";
 
-            return Convert.ToInt64(DataCore.NonQ(command));
+            return Convert.ToInt64(DataCore.GetScalar(command));
         }
 
 
@@ -1239,9 +1239,6 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             return result;
         }
 
-        /// <summary>
-        /// The query is built but never run, so this always returns false.
-        /// </summary>
         public static bool IsRunning(long anestheticRecordNum, int pumpNum)
         {
             if (RemotingClient.MiddleTierRole == MiddleTierRole.ClientMT)
@@ -1251,6 +1248,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             bool result = false;
 
             string command = "SELECT PumpIsRunning FROM anesthpumps WHERE AnestheticRecordNum = " + SOut.Long(anestheticRecordNum) + " AND PumpNum = " + SOut.Int(pumpNum);
+            result = SIn.Bool(DataCore.GetScalar(command));
 
             return result;
         }
@@ -1304,7 +1302,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             // REPLACE INTO deletes any existing row that collides on a unique key and then
             // inserts. With no collision it behaves as a plain insert. Columns not listed are
             // reset to their defaults on a replace.
-            string command = "REPLACE INTO anesthpumps(AnestheticRecordNum, PumpMedName, PumpNum, PumpMedQty, PumpMedRate,PumpStartTime, PumpEndTime, PumpIsRunning) " +
+            string command = "REPLACE INTO anesthpumps(AnestheticRecordNum, PumpMedName, PumpNum, PumpMedQty, PumpMedRate,PumpStartTime, PumpIsRunning) " +
                 "VALUES(" + SOut.Long(anestheticRecordNum) + ",'" + SOut.String(pumpMed) + "'," + SOut.Double(pumpNum) + "," + SOut.Double(pumpMedQty) + ",'" + SOut.String(pumpRate) + "', '"
                 + SOut.String(pumpStartTime) + "', " + SOut.Bool(pumpIsRunning) + ")";
 
@@ -1371,9 +1369,9 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             {
                 if (i == pumpNum)
                 {
-                    string command = "UPDATE anesthpumps SET PumpEndTime = '" + SOut.String(endTime) + "' WHERE AnestheticRecordNum = " + SOut.Long(anestheticRecordNum);
+                    string command = "UPDATE anesthpumps SET PumpEndTime = '" + SOut.String(endTime) + "' WHERE AnestheticRecordNum = " + SOut.Long(anestheticRecordNum) + " AND PumpNum = @PumpNum";
 
-                    DataCore.GetScalar(command);
+                    DataCore.GetScalar(command, new MySqlParameter("@PumpNum", pumpNum));
                 }
             }
         }
@@ -1440,10 +1438,6 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             return Convert.ToInt64(DataCore.GetScalar(command));
         }
 
-        /// <summary>
-        /// The result is taken from the first pump row of the record. The pumpNum argument is not
-        /// used in the query.
-        /// </summary>
         public static string GetPumpMedName(long anestheticRecordNum, int pumpNum)
         {
             if (RemotingClient.MiddleTierRole == MiddleTierRole.ClientMT)
@@ -1451,12 +1445,12 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                 return Meth.GetString(MethodBase.GetCurrentMethod(), anestheticRecordNum, pumpNum);
             }
 
-            string command = "SELECT PumpNum FROM anesthpumps WHERE AnestheticRecordNum = " + SOut.Long(anestheticRecordNum);
+            string command = "SELECT PumpMedName FROM anesthpumps WHERE AnestheticRecordNum = " + SOut.Long(anestheticRecordNum) + " AND PumpNum = @PumpNum";
 
             string pumpMedName = string.Empty;
             try
             {
-                pumpMedName = DataCore.GetScalar(command);
+                pumpMedName = DataCore.GetScalar(command, new MySqlParameter("@PumpNum", pumpNum));
                 // Only the text before the first space is kept. If there is no space, Substring
                 // throws, the exception is swallowed, and the whole scalar value is returned as it
                 // is.
@@ -1490,7 +1484,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                 return;
             }
 
-            string command = "DELETE FROM anesthmedsgiven WHERE InhalAgentNum = " + SOut.Long(anesthMedNum);
+            string command = "DELETE FROM anesthmedsgiven WHERE AnesthMedNum = " + SOut.Long(anesthMedNum);
 
             DataCore.GetScalar(command);
         }
