@@ -86,9 +86,7 @@ namespace BelroVio
                 // variable expansion done here.
                 InstallContext Context = new InstallContext(@"%SystemRoot%\System32\Winevt\Logs\", null);
                 ServiceInstallerObj.Context = Context;
-                // The service name is fixed here; the serviceName and assembly parameters are not
-                // used by this method.
-                ServiceInstallerObj.ServiceName = "TalroLio";
+                ServiceInstallerObj.ServiceName = serviceName;
                 ServiceInstallerObj.Uninstall(null);
                 MessageBox.Show("This service has been uninstalled.", "Service Status", MessageBoxButtons.OK,
                     MessageBoxIcon.Asterisk);
