@@ -5,12 +5,20 @@ namespace Tests
 {
     public class Crypto4Tests
     {
-        [Fact]
-        public void EncryptedTextDecryptsBack()
+        [Theory]
+        [InlineData("secret password")]
+        [InlineData("")]
+        public void EncryptedTextDecryptsBack(string text)
         {
-            string cipherText = Crypto4.Encrypt("secret password");
-            Assert.NotEqual("secret password", cipherText);
-            Assert.Equal("secret password", Crypto4.Decrypt(cipherText));
+            string cipherText = Crypto4.Encrypt(text);
+            Assert.NotEqual(text, cipherText);
+            Assert.Equal(text, Crypto4.Decrypt(cipherText));
+        }
+
+        [Fact]
+        public void FixedKeyGivesTheConfigFilesPassword()
+        {
+            Assert.Equal("5oxnaCJVWLKduCCosb/siw==", Crypto4.Encrypt("talrolio"));
         }
     }
 }
