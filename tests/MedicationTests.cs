@@ -137,7 +137,8 @@ namespace Tests
             SetServerTimeZone((offset > 12 ? offset - 24 : offset).ToString("+00;-00") + ":00");
             try
             {
-                AnesthMeds.InsertMed_Intake(3, "Propofol", "vial", "Main", 15, "Acme", "I1", "L1", "2027-01", "", false, false, false, false, false);
+                AnesthMeds.InsertMed_Intake(3, "Propofol", "vial", "Main", 15, "Acme", "I1", "L1", "2027-01", "", false, false, false, false, true);
+                Assert.Equal("1", Scalar("SELECT Hidden FROM anesthmedsinventorycount WHERE AnesthMedName = @name", "Propofol"));
                 AnesthMeds.InsertMed_Intake(3, "Propofol", "vial", "Main", 20, "Acme", "I2", "L2", "2027-02", "", false, false, false, false, false);
                 Assert.Equal(35, AnesthMeds.GetQtyOnHand(main, "Propofol"));
                 Assert.Equal("1", Scalar("SELECT COUNT(*) FROM anesthmedsinventorycount WHERE AnesthMedName = @name", "Propofol"));
@@ -171,8 +172,8 @@ namespace Tests
         public void DoseChangedAndRemovedLeavesTheStockRight()
         {
             AddCount(1, "Fentanyl", "100", main);
-            AnesthMeds.InsertAnesthMedDose("Fentanyl", main, 0, 8, 0, 0, 5, 1, false);
-            Assert.Equal(92, AnesthMeds.GetQtyOnHand("Fentanyl", main));
+            AnesthMeds.InsertAnesthMedDose("Fentanyl", main, 0, 8, 2, 0, 5, 1, false);
+            Assert.Equal(90, AnesthMeds.GetQtyOnHand("Fentanyl", main));
             DataRow dose = AnesthMeds.GetAnesthMedsTable(5).Rows[0];
             long doseNum = Convert.ToInt64(dose["AnestheticMedNum"]);
             Assert.Equal("100", dose["QtyOnHandOld"].ToString());

@@ -70,16 +70,17 @@ namespace Tests
             MedicationTests.AddCount(1, Propofol, "100", main);
             DataCore.NonQ("INSERT INTO anestheticdata (AnestheticRecordNum, PatWgt) VALUES (5, '70')");
             AnesthMeds.InsertPumpDose(Propofol, main, 1, 100, 0, 2, "2", 0, 0, 5, 0, false, "2026-12-13 10:00:00", "2026-12-13 11:30:00");
-            Assert.Equal(98, AnesthMeds.GetQtyOnHand(Propofol, main));
-            AnesthMeds.InsertLoadingDose(Propofol, main, 1, 98, 0, 50, "", 0, 0, 5, 1, false, "2026-12-13 10:00:00", "", 30);
-            Assert.Equal(93, AnesthMeds.GetQtyOnHand(Propofol, main));
-            Assert.Equal(new[] { "21", "5" }, Doses("QtyGiven"));
+            Assert.Equal(79, AnesthMeds.GetQtyOnHand(Propofol, main));
+            AnesthMeds.InsertLoadingDose(Propofol, main, 1, 79, 0, 50, "", 0, 0, 5, 1, false, "2026-12-13 10:00:00", "", 30);
+            Assert.Equal(74, AnesthMeds.GetQtyOnHand(Propofol, main));
+            AnesthMeds.InsertAnesthMedDose(Propofol, main, 0, 15, 0, 0, 5, 1, false);
+            AnesthMeds.InsertAnesthMedDose(Propofol, main, 0, 10, 0, 0, 6, 1, false);
+            Assert.Equal(new[] { "21", "5", "15", "10" }, Doses("QtyGiven"));
             AnesthMeds.UpdatePumpMedDose(Propofol, 1, 1, "30", "3", "12:00", 5);
-            Assert.Equal(new[] { "30", "30" }, Doses("QtyGiven"));
+            Assert.Equal(new[] { "30", "30", "15", "10" }, Doses("QtyGiven"));
             AnesthMeds.DeletePumpDoses(5, 1);
-            Assert.Single(Doses("QtyGiven"));
-            AnesthMeds.DeletePumpMedDose(1);
-            Assert.Empty(Doses("QtyGiven"));
+            AnesthMeds.DeletePumpMedDose(Convert.ToInt64(Doses("AnestheticMedNum")[0]));
+            Assert.Equal(new[] { "15", "10" }, Doses("QtyGiven"));
         }
 
         [Fact]

@@ -518,7 +518,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             }
             catch
             {
-                command = "INSERT INTO anesthmedsinventorycount(AnestheticMedNum,AnesthMedName,AnesthHowSupplied,QtyOnHand,LocationNum,DEASchedule,IsEmergencyMed, IsInhalAgent,isOralMed,isPumpMed)" +
+                command = "INSERT INTO anesthmedsinventorycount(AnestheticMedNum,AnesthMedName,AnesthHowSupplied,QtyOnHand,LocationNum,DEASchedule,IsEmergencyMed, IsInhalAgent,isOralMed,isPumpMed,Hidden)" +
                           "values('" + SOut.Long(anestheticMedNum) + "','" +
                           SOut.String(anesthMedName) + "','" +
                           SOut.String(anesthHowSupplied) + "','" +
@@ -528,7 +528,8 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                           SOut.Bool(isEmergencyMed) + "," +
                           SOut.Bool(isInhalAgent) + "," +
                           SOut.Bool(isOralMed) + "," +
-                          SOut.Bool(isPumpMed) + ")";
+                          SOut.Bool(isPumpMed) + "," +
+                          SOut.Bool(Hidden) + ")";
 
                 DataCore.GetScalar(command);
             }
@@ -574,9 +575,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                 SOut.String(anesthMedName) + "' AND DoseTimeStamp = '" + SOut.String(timeStamp) + "' AND LocationNum = '" + SOut.Long(locationNum) + "'";
             DataCore.GetScalar(command);
 
-            // Only the dose is taken off the stock here. amtwasted is stored on the dose row but
-            // is not deducted from QtyOnHand by this method.
-            double newQty = qtyOnHand - dose;
+            double newQty = qtyOnHand - dose - amtwasted;
             long AnestheticMedNum = GetAnesthMedNumber(anesthMedName);
             command = "UPDATE anesthmedsinventorycount SET QtyOnHand =\t'" + SOut.Double(newQty, false, false) + "' WHERE AnestheticMedNum = '" + SOut.Long(AnestheticMedNum) + "' AND LocationNum = '" + SOut.Long(locationNum) + "'";
 
@@ -1078,10 +1077,9 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                 DataCore.GetScalar(command);
             }
             catch { }
-            // Stock is reduced by pumpMedQty, not by the computed pumpMedQtyGiven stored on the
-            // dose row. This runs even when the insert above threw, because that exception is
-            // swallowed.
-            double newQty = qtyonhandold - pumpMedQty;
+            // Stock is reduced by the computed pumpMedQtyGiven stored on the dose row. This runs
+            // even when the insert above threw, because that exception is swallowed.
+            double newQty = qtyonhandold - pumpMedQtyGiven;
             long AnestheticMedNum = GetAnesthMedNumber(pumpMedName);
             string command2 = "UPDATE anesthmedsinventorycount SET QtyOnHand =\t'" + SOut.Double(newQty) +
                 "' WHERE AnestheticMedNum = '" + SOut.Long(AnestheticMedNum) + "' AND LocationNum = '" + SOut.Long(locationNum) + "'";
@@ -1140,7 +1138,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             {
             }
 
-            // Unlike InsertPumpDose, the loading dose takes the computed quantity given off the
+            // As in InsertPumpDose, the loading dose takes the computed quantity given off the
             // stock.
             double newQty = qtyonhandold - pumpMedQtyGiven;
             long AnestheticMedNum = GetAnesthMedNumber(pumpMedName);
@@ -1389,9 +1387,9 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                     "' ,PumpRate\t\t='" + SOut.String(pumpRate) +
                     "' ,DoseTimeStamp\t\t='" + SOut.String(doseTimeStamp) +
                     "'WHERE AnesthMedNum = " + SOut.Long(anesthMedNum) +
-                    " AND AnestheticRecordNum = " + SOut.Long(anestheticRecordNum);
+                    " AND AnestheticRecordNum = " + SOut.Long(anestheticRecordNum) + " AND PumpNum = @PumpNum";
 
-            DataCore.GetScalar(command);
+            DataCore.GetScalar(command, new MySqlParameter("@PumpNum", pumpNum));
         }
 
         public static void DeletePumpParams(long anestheticRecordNum, int pumpNum)
@@ -1484,7 +1482,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                 return;
             }
 
-            string command = "DELETE FROM anesthmedsgiven WHERE AnesthMedNum = " + SOut.Long(anesthMedNum);
+            string command = "DELETE FROM anesthmedsgiven WHERE AnestheticMedNum = " + SOut.Long(anesthMedNum);
 
             DataCore.GetScalar(command);
         }
