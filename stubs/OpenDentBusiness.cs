@@ -91,13 +91,6 @@ namespace OpenDentBusiness {
 		}
 	}
 
-	public class Providers {
-		///<summary>The rows of the host's provider table; it has one clinic here.</summary>
-		public static DataTable GetListProvidersForClinic(long clinicNum) {
-			return DataCore.GetTable("SELECT * FROM provider");
-		}
-	}
-
 	public class MiscData {
 		///<summary>The database server's time.</summary>
 		public static DateTime GetNowDateTime() {

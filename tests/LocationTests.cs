@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using DataConnectionBase;
 using MySql.Data.MySqlClient;
 using TalroLio;
@@ -46,7 +47,9 @@ namespace Tests
             Assert.Equal(0, AnesthLocations.GetLocationNumByLocationName("Beta"));
             Assert.Equal(beta, AnesthLocations.GetLocationNum("Beta"));
             Assert.Equal(beta, AnesthLocations.GetSupplierIDNum(beta));
-            AnesthLocations.FillCacheFromTable(null);
+            AnesthLocations.FillCacheFromTable(DataCore.GetTable("SELECT * FROM anesthlocation WHERE LocationNum = @LocationNum", new MySqlParameter("@LocationNum", alpha)));
+            object cache = typeof(AnesthLocations).GetNestedType("AnesthLocationsC", BindingFlags.NonPublic).GetField("Listt").GetValue(null);
+            Assert.Equal(new[] { "Alpha" }, ((List<AnesthLocation>)cache).Select(l => l.LocationName));
         }
 
         [Fact]
@@ -108,10 +111,12 @@ namespace Tests
         [Fact]
         public void ProviderIsFoundByTheAbbreviationBeforeTheName()
         {
-            DataCore.NonQ("INSERT INTO provider (ProvNum, Abbr) VALUES (1, 'AB-CD'), (2, 'AB')");
+            DataCore.NonQ("INSERT INTO provider (ProvNum, Abbr) VALUES (1, 'AB-CD'), (2, 'AB'), (3, 'O''B')");
             Assert.Equal(1, AnesthLocations.GetAnesthProviderNum("AB-CD-Smith"));
             Assert.Equal(2, AnesthLocations.GetProvNum("AB-Smith"));
             Assert.Equal(0, AnesthLocations.GetAnesthProviderNum("XY-Jones"));
+            Assert.Equal(3, AnesthLocations.GetAnesthProviderNum("O'B-Brien"));
+            Assert.Equal(3, AnesthLocations.GetProvNum("O'B"));
         }
     }
 }

@@ -103,7 +103,7 @@ namespace TalroLio {
 
         public static void FillCacheFromTable(DataTable table) {
 			//No need to check RemotingRole; no call to db.
-			Providers.GetListProvidersForClinic(1);
+			FillCache(table);
 		}
 		
 		#region CachePattern
@@ -322,8 +322,7 @@ namespace TalroLio {
 			}
 			// The parsing must match GetProvNum, since both look up the same provider table by
 			// abbreviation.
-			string abbr=SOut.String(provName);
-			// The name passes through SOut.String here and again when the query is built.
+			string abbr=provName;
 			string[] abbrParse=abbr.Split('-');
 			// Only a name with more than two dash-separated parts is cut back to its first two
 			// parts, e.g. "AB-CD-Smith" becomes "AB-CD"; a name with one dash, such as "AB-Smith",
@@ -352,7 +351,7 @@ namespace TalroLio {
 			if(RemotingClient.MiddleTierRole == MiddleTierRole.ClientMT) {
 				return Meth.GetLong(MethodBase.GetCurrentMethod(),provName);
 			}
-			string abbr=SOut.String(provName);
+			string abbr=provName;
 			string[] abbrParse=abbr.Split('-');
 			if(abbrParse.Length>2) {
 				abbr=abbrParse[0]+"-"+abbrParse[1];
