@@ -36,7 +36,7 @@ namespace BelroVio
                 catch
                 {
                     // Any install or commit failure triggers a rollback; a failure during rollback
-                    // is swallowed, so the caller gets no signal either way.
+                    // is swallowed, and the install or commit failure is passed on to the caller.
                     try
                     {
                         InstallerInstance.Rollback(state);
@@ -46,6 +46,7 @@ namespace BelroVio
                     catch
                     {
                     }
+                    throw;
                 }
             }
         }
@@ -93,6 +94,7 @@ namespace BelroVio
             }
             catch
             {
+                throw;
             }
         }
         #endregion
@@ -109,7 +111,7 @@ namespace BelroVio
                 try
                 {
                     // Start is called only when the status is not Running, so a Stopped, Paused or
-                    // pending service is still started; errors from Start are swallowed.
+                    // pending service is still started; errors from Start are passed on to the caller.
                     if (!IsServiceRunning(serviceName))
                     {
                         serviceController.Start(args);
@@ -117,6 +119,7 @@ namespace BelroVio
                 }
                 catch
                 {
+                    throw;
                 }
             }
         }
@@ -141,6 +144,7 @@ namespace BelroVio
                 }
                 catch
                 {
+                    throw;
                 }
             }
         }
