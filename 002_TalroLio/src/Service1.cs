@@ -78,6 +78,7 @@ namespace TalroLio
 
         private IContainer components = null;
         private static System.Threading.Timer timerParseHL7Data;
+        private static readonly object parseLock = new object();
         #endregion Data Members
 
         #region Parse HL7 Data
@@ -87,8 +88,8 @@ namespace TalroLio
         /// </summary>
         private static void ParseHL7Data(string ODConnectionString)
         {
-            // Any exception ends the pass without logging; the next tick reloads the list from the
-            // database.
+            // Any exception ends the pass and is written to the event log; the next tick reloads
+            // the list from the database.
             try
             {
                 listaaa_hl7data = new List<aaa_hl7data>();
@@ -106,8 +107,10 @@ namespace TalroLio
                     AnesthVSDatas.SetHL7MessageStatus(messageID, IsMessageParsed, ODConnectionString);
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                Globals.WriteToEventLog(ex.ToString(), EventLogEntryType.Error, 7001);
+            }
         }
         #endregion Parse HL7 Data
 
@@ -315,7 +318,7 @@ namespace TalroLio
             string connectionString = string.Empty;
 
             // Uid is fixed to root; each value is wrapped in single quotes.
-            connectionString = @"Server = " + @"'" + formODServerName + @"'" + @"; " + @"Database = " + @"'" + formODDbName + @"'" + @"; " + @"Uid = root; " + @"Password = " + @"'" + decryptedPassword + @"'" + @"; SSLMode = " + @"None";
+            connectionString = @"Server = " + @"'" + formODServerName + @"'" + @"; " + @"Database = " + @"'" + formODDbName + @"'" + @"; " + @"Uid = root; " + @"Password = " + @"'" + decryptedPassword + @"'" + @"; SSLMode = " + @"Preferred";
             
             return connectionString;
         }
@@ -340,21 +343,34 @@ namespace TalroLio
 
         #region Timer callback
         /// <summary>
-        /// Runs on a thread-pool thread. A pass longer than one second overlaps the next one, since
-        /// System.Threading.Timer does not wait for the callback to return. An exception here would
-        /// end the whole process, so the EKG pass swallows its own, as ParseHL7Data does.
+        /// Runs on a thread-pool thread. System.Threading.Timer does not wait for the callback to
+        /// return, so a tick that comes while the last pass still runs is skipped. An exception here
+        /// would end the whole process, so the EKG pass logs its own, as ParseHL7Data does.
         /// </summary>
         private void timerParseHL7Data_Tick(object sender)
         {
-            //Parse HL7 Data 
-            ParseHL7Data(ODConnectionString);
-
+            if (!Monitor.TryEnter(parseLock))
+            {
+                return;
+            }
             try
             {
-                ParseEKGWaveformData(ODConnectionString);
+                //Parse HL7 Data 
+                ParseHL7Data(ODConnectionString);
+
+                try
+                {
+                    ParseEKGWaveformData(ODConnectionString);
+                }
+                catch (Exception ex)
+                {
+                    Globals.WriteToEventLog(ex.ToString(), EventLogEntryType.Error, 7001);
+                }
             }
-            catch
-            { }
+            finally
+            {
+                Monitor.Exit(parseLock);
+            }
         }
         #endregion Timer callback
 
