@@ -84,6 +84,16 @@ namespace Tests
             location = AnesthLocations.CreateObject(locationNum);
             Assert.Equal("555-0100", location.Phone);
             Assert.True(location.Hidden);
+            // The compare-and-update writes a changed name, and a Hidden flag that alone changed.
+            AnesthLocation renamed = location.Copy();
+            renamed.LocationName = "Alpha 2";
+            TestDatabase.UpdateFromOld("AnesthLocationCrud", renamed, location);
+            AnesthLocation shown = renamed.Copy();
+            shown.Hidden = false;
+            TestDatabase.UpdateFromOld("AnesthLocationCrud", shown, renamed);
+            location = AnesthLocations.CreateObject(locationNum);
+            Assert.Equal("Alpha 2", location.LocationName);
+            Assert.False(location.Hidden);
             AnesthLocations.Delete(locationNum);
             Assert.Null(AnesthLocations.CreateObject(locationNum));
         }

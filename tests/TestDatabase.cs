@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Xml;
 using DataConnectionBase;
 using MySql.Data.MySqlClient;
@@ -31,6 +32,15 @@ namespace Tests
             ConnectionString = server + "; Database=" + Name;
             Run(ConnectionString, File.ReadAllText(Path.Combine(folder, "schema.sql")) + File.ReadAllText(Path.Combine(folder, "provider.sql")));
             DataCore.ConnectionString = ConnectionString;
+        }
+
+        /// <summary>
+        /// Calls the internal compare-and-update Update(updated, old) of a class in TalroLio.Crud.
+        /// </summary>
+        public static void UpdateFromOld<T>(string crud, T updated, T old)
+        {
+            typeof(T).Assembly.GetType("TalroLio.Crud." + crud).GetMethod("Update", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(T), typeof(T) }, null)
+                .Invoke(null, new object[] { updated, old });
         }
 
         private static void Run(string connectionString, string sql)

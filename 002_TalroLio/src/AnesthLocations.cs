@@ -166,7 +166,7 @@ namespace TalroLio {
         public static void Update(AnesthLocation location){
             if (RemotingClient.MiddleTierRole == MiddleTierRole.ClientMT)
             {
-                location.LocationNum = Meth.GetLong(MethodBase.GetCurrentMethod(), location);
+                Meth.GetVoid(MethodBase.GetCurrentMethod(), location);
             }
             else
                 AnesthLocationCrud.Update(location);

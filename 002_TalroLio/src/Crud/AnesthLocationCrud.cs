@@ -201,6 +201,10 @@ namespace TalroLio.Crud{
 				if(command!="") { command+=",";}
 				command+="LocationNum = "+SOut.Long(anesthlocation.LocationNum)+"";
 			}
+			if(anesthlocation.LocationName != oldAnesthLocation.LocationName) {
+				if(command!="") { command+=",";}
+				command+="LocationName = '"+SOut.String(anesthlocation.LocationName)+"'";
+			}
 			if(anesthlocation.Phone != oldAnesthLocation.Phone) {
 				if(command!="") { command+=",";}
 				command+="Phone = '"+SOut.String(anesthlocation.Phone)+"'";
@@ -248,10 +252,6 @@ namespace TalroLio.Crud{
 			if(anesthlocation.Notes != oldAnesthLocation.Notes) {
 				if(command!="") { command+=",";}
 				command+="Notes = '"+SOut.String(anesthlocation.Notes)+"'";
-			}
-			
-			if(command=="") {
-				return;
 			}
 			if(anesthlocation.Hidden != oldAnesthLocation.Hidden) {
 				if(command!="") { command+=",";}
