@@ -106,6 +106,11 @@ namespace Tests
             Assert.Equal("6", hidden.QtyOnHand);
             AnesthMeds.UpdateAsEmergencyMed(propofol, true);
             Assert.True(AnesthMeds.CreateCountObjects("Main", false)[0].IsEmergencyMed);
+            // The compare-and-update writes flags that alone changed.
+            AnesthMedsInventoryCount flagged = hidden.Copy();
+            flagged.IsPumpMed = true;
+            TestDatabase.UpdateFromOld("AnesthMedsInventoryCountCrud", flagged, hidden);
+            Assert.True(AnesthMeds.CreateCountObjects("Main", true)[0].IsPumpMed);
             Assert.Equal("20", AnesthMeds.GetQtyOnHand(visible, 1));
             Assert.Equal(20, AnesthMeds.GetQtyOnHand(main, "Propofol"));
             Assert.Equal(6, AnesthMeds.GetQtyOnHand("Sevoflurane", main));

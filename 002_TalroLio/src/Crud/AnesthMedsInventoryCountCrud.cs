@@ -206,25 +206,13 @@ namespace TalroLio.Crud{
 				if(command!=""){ command+=",";}
 				command+="IsEmergencyMed = '"+SOut.Bool(anesthmedsinventorycount.IsEmergencyMed)+"'";
 			}
-			
-			if(command==""){
-				return;
-			}
 			if(anesthmedsinventorycount.IsOralMed != oldAnesthMedsInventoryCount.IsOralMed) {
 				if(command!=""){ command+=",";}
 				command+="IsOralMed = '"+SOut.Bool(anesthmedsinventorycount.IsOralMed)+"'";
 			}
-			
-			if(command==""){
-				return;
-			}
 			if(anesthmedsinventorycount.IsInhalAgent != oldAnesthMedsInventoryCount.IsInhalAgent) {
 				if(command!=""){ command+=",";}
 				command+="IsInhalAgent = '"+SOut.Bool(anesthmedsinventorycount.IsInhalAgent)+"'";
-			}
-			
-			if(command==""){
-				return;
 			}
 			if(anesthmedsinventorycount.Hidden!=oldAnesthMedsInventoryCount.Hidden) {
 				if(command!="") {
@@ -232,16 +220,9 @@ namespace TalroLio.Crud{
 				}
 				command+="Hidden = '"+SOut.Bool(anesthmedsinventorycount.Hidden)+"'";
 			}
-			if(command=="") {
-				return;
-			}
 			if(anesthmedsinventorycount.IsPumpMed != oldAnesthMedsInventoryCount.IsPumpMed) {
 				if(command!=""){ command+=",";}
 				command+="IsPumpMed = '"+SOut.Bool(anesthmedsinventorycount.IsPumpMed)+"'";
-			}
-			
-			if(command==""){
-				return;
 			}
 			if(anesthmedsinventorycount.IsIVMed != oldAnesthMedsInventoryCount.IsIVMed) {
 				if(command!=""){ command+=",";}
