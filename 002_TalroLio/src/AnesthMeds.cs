@@ -538,9 +538,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
         {
             if (RemotingClient.MiddleTierRole == MiddleTierRole.ClientMT)
             {
-                // locationNum and isInhalAgent are not forwarded to the server. A middle-tier call
-                // gets their default values.
-                Meth.GetVoid(MethodBase.GetCurrentMethod(), anesthMedName, qtyonhandold, dose, amtwasted, qtyonhandnew, anestheticRecordNum, anesthmednum);
+                Meth.GetVoid(MethodBase.GetCurrentMethod(), anesthMedName, locationNum, qtyonhandold, dose, amtwasted, qtyonhandnew, anestheticRecordNum, anesthmednum, isInhalAgent);
                 return;
             }
 
@@ -587,9 +585,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
         {
             if (RemotingClient.MiddleTierRole == MiddleTierRole.ClientMT)
             {
-                // referrer and locationNum are not forwarded to the server. A middle-tier call
-                // gets their default values.
-                Meth.GetVoid(MethodBase.GetCurrentMethod(), anesthMedName, dose, amtwasted, dosetimestamp, anestheticMedNum, anestheticRecordNum);
+                Meth.GetVoid(MethodBase.GetCurrentMethod(), referrer, anesthMedName, locationNum, dose, amtwasted, dosetimestamp, anestheticMedNum, anestheticRecordNum);
                 return;
             }
 
@@ -758,7 +754,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
         {
             if (RemotingClient.MiddleTierRole == MiddleTierRole.ClientMT)
             {
-                Meth.GetVoid(MethodBase.GetCurrentMethod(), anesthMedName, QtyGiven, QtyWasted, TimeStamp, anestheticRecordNum);
+                Meth.GetVoid(MethodBase.GetCurrentMethod(), anesthMedName, locationNum, anesthMedNum, QtyGiven, QtyWasted, TimeStamp, anestheticRecordNum);
                 return;
             }
 
@@ -812,7 +808,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
         {
             if (RemotingClient.MiddleTierRole == MiddleTierRole.ClientMT)
             {
-                Meth.GetVoid(MethodBase.GetCurrentMethod(), anesthMedName, QtyGiven, QtyWasted, TimeStamp, anestheticRecordNum);
+                Meth.GetVoid(MethodBase.GetCurrentMethod(), anesthMedName, locationNum, QtyGiven, QtyWasted, TimeStamp, anestheticRecordNum);
                 return;
             }
 
@@ -990,9 +986,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
         {
             if (RemotingClient.MiddleTierRole == MiddleTierRole.ClientMT)
             {
-                Meth.GetVoid(MethodBase.GetCurrentMethod(), inhalAgentName, dose, o2N2ODose, doseTimeStamp, inhalAgentNum, anestheticRecordNum);
-                // o2N2OName is not forwarded to the server. A middle-tier call gets its default
-                // value.
+                Meth.GetVoid(MethodBase.GetCurrentMethod(), inhalAgentName, dose, o2N2OName, o2N2ODose, doseTimeStamp, inhalAgentNum, anestheticRecordNum);
                 return;
             }
 
