@@ -174,11 +174,17 @@ namespace TalroLio
                     MySql.Data.MySqlClient.MySqlConnection ExecuteCon = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
 
                     ExecuteCon.Open();
-                    MySql.Data.MySqlClient.MySqlCommand comm = new MySql.Data.MySqlClient.MySqlCommand(insertindb);
-                    comm = ExecuteCon.CreateCommand();
-                    comm.CommandText = insertindb;
-                    comm.ExecuteNonQuery();
-                    ExecuteCon.Close();
+                    try
+                    {
+                        MySql.Data.MySqlClient.MySqlCommand comm = new MySql.Data.MySqlClient.MySqlCommand(insertindb);
+                        comm = ExecuteCon.CreateCommand();
+                        comm.CommandText = insertindb;
+                        comm.ExecuteNonQuery();
+                    }
+                    finally
+                    {
+                        ExecuteCon.Close();
+                    }
                 }
             }
         }
@@ -204,11 +210,17 @@ namespace TalroLio
 
             MySql.Data.MySqlClient.MySqlConnection sqlConnection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
             sqlConnection.Open();
-            MySql.Data.MySqlClient.MySqlCommand comm = new MySql.Data.MySqlClient.MySqlCommand(selectQuery);
-            comm = sqlConnection.CreateCommand();
-            comm.CommandText = selectQuery;
-            anestheticRecordNum = Convert.ToInt64(comm.ExecuteScalar());
-            sqlConnection.Close();
+            try
+            {
+                MySql.Data.MySqlClient.MySqlCommand comm = new MySql.Data.MySqlClient.MySqlCommand(selectQuery);
+                comm = sqlConnection.CreateCommand();
+                comm.CommandText = selectQuery;
+                anestheticRecordNum = Convert.ToInt64(comm.ExecuteScalar());
+            }
+            finally
+            {
+                sqlConnection.Close();
+            }
 
             return anestheticRecordNum;
         }
