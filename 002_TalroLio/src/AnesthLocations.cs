@@ -374,9 +374,11 @@ namespace TalroLio {
 				return;
 			}
 
-			// When the name is not found, GetLocationNum returns 0, and the row is still inserted
-			// with LocationNum 0.
+			// When the name is not found, GetLocationNum returns 0, and no row is inserted.
 			long locationNum = GetLocationNum(locationName);
+			if(locationNum == 0) {
+				return;
+			}
 			string command = "INSERT INTO anesthprovider (ProviderNum,LocationNum) VALUES("
 				+ "'"+DataConnectionBase.SOut.Long(provNum)+"', "
 				+ "'"+DataConnectionBase.SOut.Long(locationNum)+"')";
