@@ -9,7 +9,7 @@ namespace BelroVio
 {
     public static class ServiceControl
     {
-        #region	InstallService %%%
+        #region	InstallService
 
         public static void InstallService(string serviceName, Assembly assembly)
         {
@@ -53,7 +53,7 @@ namespace BelroVio
 
         #endregion
 
-        #region	IsServiceInstalled %%%
+        #region	IsServiceInstalled
 
         public static bool IsServiceInstalled(string serviceName)
         {
@@ -76,7 +76,7 @@ namespace BelroVio
 
         #endregion
 
-        #region	UninstallService %%%
+        #region	UninstallService
 
         public static void UnInstallService(string serviceName, Assembly assembly)
         {
@@ -99,7 +99,7 @@ namespace BelroVio
         }
         #endregion
 
-        #region	StartService %%%
+        #region	StartService
 
         public static void StartService(string serviceName, Assembly assembly, string ODConnectionString)
         {
@@ -127,7 +127,7 @@ namespace BelroVio
 
         #endregion
 
-        #region	StopService %%%
+        #region	StopService
 
         public static void StopService(string serviceName, Assembly assembly)
         {
@@ -151,7 +151,7 @@ namespace BelroVio
 
         #endregion
 
-        #region	IsServiceRunning %%%
+        #region	IsServiceRunning
 
         public static bool IsServiceRunning(string serviceName)
         {
@@ -178,7 +178,7 @@ namespace BelroVio
 
         #endregion
 
-        #region	GetInstaller %%%
+        #region	GetInstaller
 
         private static AssemblyInstaller GetInstaller(Assembly assembly)
         {
@@ -191,7 +191,7 @@ namespace BelroVio
 
         #endregion
 
-        #region	GetUnInstaller %%%
+        #region	GetUnInstaller
 
         private static AssemblyInstaller GetUnInstaller(Assembly assembly)
         {
