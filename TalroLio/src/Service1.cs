@@ -26,7 +26,6 @@ namespace TalroLio
     {
         public Service1() {
             InitializeComponent();
-            InitializeComponent();
         }
 
         private int eventId = 1;
@@ -92,13 +91,12 @@ namespace TalroLio
             // the list from the database.
             try
             {
-                listaaa_hl7data = new List<aaa_hl7data>();
                 listaaa_hl7data = aaa_hl7datas.CreateObjects(ODConnectionString);
 
                 for (int i = 0; i < listaaa_hl7data.Count; i++)
                 {
                     //Parse HL7 messages into columns of new tables created for each segment for each message in the aaa_hl7data table
-                    bool IsMessageParsed = aaa_hl7datas.ParseHL7Messages(Convert.ToString(listaaa_hl7data[i].HL7Message), Convert.ToString(listaaa_hl7data[i].MessageID), Convert.ToBoolean(listaaa_hl7data[i].Processed), ODConnectionString);
+                    bool IsMessageParsed = aaa_hl7datas.ParseHL7Messages(listaaa_hl7data[i].HL7Message, listaaa_hl7data[i].MessageID, listaaa_hl7data[i].Processed, ODConnectionString);
 
                     //Update the aaa_hl7data record's processed status
                     string messageID = listaaa_hl7data[i].MessageID;
@@ -130,24 +128,18 @@ namespace TalroLio
                 return;
             }
 
-            List<AnesthWaveformData> listAnesthWaveformData = new List<AnesthWaveformData>();
-            listAnesthWaveformData = AnesthWaveformDatas.CreateWaveformObjects(ODConnectionString);
-            string ekgWaveform;
-            string[] arrayEKGWaveformDatapoints = new string[500];
-            int patNum = 0;
-            string connectionString = ODConnectionString;
+            List<AnesthWaveformData> listAnesthWaveformData = AnesthWaveformDatas.CreateWaveformObjects(ODConnectionString);
 
             for (int i = 0; i < listAnesthWaveformData.Count; i++)
             {
-                ekgWaveform = listAnesthWaveformData[i].EKGWaveform.ToString();
-                arrayEKGWaveformDatapoints = ekgWaveform.Split('^');
+                string[] arrayEKGWaveformDatapoints = listAnesthWaveformData[i].EKGWaveform.Split('^');
 
                 int ekgPoint = 0;
                 string insertindb = string.Empty;
 
                 // Looked up once per waveform record, from the PID segment stored under the same
                 // MessageID.
-                anestheticRecordNum = GetAnestheticRecordNum(ODConnectionString, listAnesthWaveformData[i].MessageID.ToString());
+                anestheticRecordNum = GetAnestheticRecordNum(ODConnectionString, listAnesthWaveformData[i].MessageID);
 
                 foreach (var dataPoint in arrayEKGWaveformDatapoints)
                 {
@@ -159,7 +151,6 @@ namespace TalroLio
                     else
                         ekgPoint = Convert.ToInt32(dataPoint);
 
-                    string vsDateTimeFormat = "yyyyMMddHHmmss";
                     // REPLACE overwrites a row that collides on a unique key instead of failing;
                     // every value passes through SOut before being placed in the SQL.
                     insertindb = "REPLACE INTO anesth_ekgwaveformpoints(AnestheticRecordNum, EKGPoint, EKG_SampleRate, EKG_Res_Correction_Factor, VSTimeStamp, MessageID) VALUES(" +
@@ -167,17 +158,15 @@ namespace TalroLio
                                         SOut.Int(ekgPoint) + "," +
                                         "'" + SOut.String(listAnesthWaveformData[i].EKG_SampleRate.ToString()) + "'," +
                                         "'" + SOut.String(listAnesthWaveformData[i].EKG_Res_Correction_Factor.ToString()) + "'," +
-                                        "'" + SOut.String(listAnesthWaveformData[i].VSTimeStamp.ToString()) + "'," +
-                                        "'" + SOut.String(listAnesthWaveformData[i].MessageID.ToString()) + "')";
+                                        "'" + SOut.String(listAnesthWaveformData[i].VSTimeStamp) + "'," +
+                                        "'" + SOut.String(listAnesthWaveformData[i].MessageID) + "')";
 
-                    connectionString = ODConnectionString;
-                    MySql.Data.MySqlClient.MySqlConnection ExecuteCon = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
+                    MySql.Data.MySqlClient.MySqlConnection ExecuteCon = new MySql.Data.MySqlClient.MySqlConnection(ODConnectionString);
 
                     ExecuteCon.Open();
                     try
                     {
-                        MySql.Data.MySqlClient.MySqlCommand comm = new MySql.Data.MySqlClient.MySqlCommand(insertindb);
-                        comm = ExecuteCon.CreateCommand();
+                        MySql.Data.MySqlClient.MySqlCommand comm = ExecuteCon.CreateCommand();
                         comm.CommandText = insertindb;
                         comm.ExecuteNonQuery();
                     }
@@ -206,14 +195,11 @@ namespace TalroLio
             // messageID is escaped with SOut.String before being quoted into the query.
             string selectQuery = "SELECT PID_F3_C1 FROM aaa_segment_pid_a WHERE MessageID = '" + SOut.String(messageID) + "'";
 
-            string connectionString = ODConnectionString;
-
-            MySql.Data.MySqlClient.MySqlConnection sqlConnection = new MySql.Data.MySqlClient.MySqlConnection(connectionString);
+            MySql.Data.MySqlClient.MySqlConnection sqlConnection = new MySql.Data.MySqlClient.MySqlConnection(ODConnectionString);
             sqlConnection.Open();
             try
             {
-                MySql.Data.MySqlClient.MySqlCommand comm = new MySql.Data.MySqlClient.MySqlCommand(selectQuery);
-                comm = sqlConnection.CreateCommand();
+                MySql.Data.MySqlClient.MySqlCommand comm = sqlConnection.CreateCommand();
                 comm.CommandText = selectQuery;
                 anestheticRecordNum = Convert.ToInt64(comm.ExecuteScalar());
             }
@@ -286,10 +272,10 @@ namespace TalroLio
         /// </summary>
         private string GetODConnectionString()
         {
-            string linuxConfigFilePath = Application.StartupPath;
-            string linuxConfigFileName = @"BelroVioConfig.xml";
+            string configFolder = Application.StartupPath;
+            string configFileName = @"BelroVioConfig.xml";
 
-            string configFilePath = System.IO.Path.Combine(linuxConfigFilePath, linuxConfigFileName);
+            string configFilePath = System.IO.Path.Combine(configFolder, configFileName);
 
             // Set up strings to hold ODServerName, ODDbName, MySQLRootUserName, MySQLRootPassword
             string formODServerName = string.Empty;
@@ -305,7 +291,7 @@ namespace TalroLio
                     {
                         // Names match case-sensitively; when an element appears twice, the later
                         // value wins.
-                        switch (reader.Name.ToString())
+                        switch (reader.Name)
                         {
                             case "ODServerName":
                                 formODServerName = reader.ReadString();
@@ -327,10 +313,8 @@ namespace TalroLio
 
             string decryptedPassword = BelroVio.Crypto4.Decrypt(formMySQLRootPassword);
             
-            string connectionString = string.Empty;
-
             // Uid is fixed to root; each value is wrapped in single quotes.
-            connectionString = @"Server = " + @"'" + formODServerName + @"'" + @"; " + @"Database = " + @"'" + formODDbName + @"'" + @"; " + @"Uid = root; " + @"Password = " + @"'" + decryptedPassword + @"'" + @"; SSLMode = " + @"Preferred";
+            string connectionString = @"Server = '" + formODServerName + @"'; Database = '" + formODDbName + @"'; Uid = root; Password = '" + decryptedPassword + @"'; SSLMode = Preferred";
             
             return connectionString;
         }
