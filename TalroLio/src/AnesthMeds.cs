@@ -106,7 +106,7 @@ namespace TalroLio
         {
             if (RemotingClient.MiddleTierRole == MiddleTierRole.ClientMT)
             {
-                return (DataTable)Meth.GetTable(MethodBase.GetCurrentMethod(), anestheticRecordNum);
+                return Meth.GetTable(MethodBase.GetCurrentMethod(), anestheticRecordNum);
             }
 
             string command = "SELECT * FROM anesthpumps WHERE AnestheticRecordNum = " + SOut.Long(anestheticRecordNum);
@@ -119,7 +119,7 @@ namespace TalroLio
         {
             if (RemotingClient.MiddleTierRole == MiddleTierRole.ClientMT)
             {
-                return (DataTable)Meth.GetTable(MethodBase.GetCurrentMethod(), anestheticRecordNum);
+                return Meth.GetTable(MethodBase.GetCurrentMethod(), anestheticRecordNum);
             }
 
             // Rows with IsPumpMed = '0' are the hand-given doses. Pump doses are read through the
@@ -270,8 +270,7 @@ namespace TalroLio
         public static double GetQtyOnHand(long locationNum, string anesthMedName)
         {
             string command = "SELECT QtyOnHand FROM anesthmedsinventorycount WHERE AnesthMedName = '" + SOut.String(anesthMedName) + "' AND LocationNum = " + SOut.Long(locationNum);
-            string command2 = DataCore.GetScalar(command);
-            return Convert.ToDouble(command2);
+            return Convert.ToDouble(DataCore.GetScalar(command));
         }
 
         ///<summary></summary>
@@ -470,11 +469,6 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
 
             long locationNum = AnesthLocations.GetLocationNumByLocationName(locationName);
 
-            if (qty == 0)
-            {
-                qty = 0;
-            }
-
             string command = "INSERT INTO anesthmedsintake(IntakeDate,AnesthMedName,Qty,SupplierIDNum,InvoiceNum,LotNum,ExpDate,LocationNum)" +
                              "values('" + MiscData.GetNowDateTime().ToString("yyyy-MM-dd HH:mm:ss") + "','" +
                              SOut.String(anesthMedName) + "'," +
@@ -547,7 +541,6 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             double qtyOnHand = GetQtyOnHand(anesthMedName, locationNum);
             string timeType = AnesthPrefs.GetTimeType();
             string timeStamp = string.Empty;
-            timeType = AnesthPrefs.GetTimeType();
             // The stamp's text format follows the time-type preference: month/day/year with a
             // 24-hour clock when it is "TimeStandard", day, short month name and year otherwise.
             // The same string is then used as a match key in the next UPDATE, so both statements
@@ -594,8 +587,8 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             // The non-short-circuit | runs both lookups even when the first comparison is already
             // true. Either a changed dose or a changed wasted amount sends control into this
             // branch.
-            if (Convert.ToDouble(GetQtyGiven(anesthMedName, dosetimestamp, anestheticMedNum)) != dose
-                | Convert.ToDouble(GetQtyWasted(anesthMedName, dosetimestamp, anestheticMedNum)) != amtwasted)
+            if (GetQtyGiven(anesthMedName, dosetimestamp, anestheticMedNum) != dose
+                | GetQtyWasted(anesthMedName, dosetimestamp, anestheticMedNum) != amtwasted)
             {
                 //update the stock
 
@@ -621,7 +614,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                 command = "UPDATE anesthmedsinventorycount SET QtyOnHand\t\t=\t" + SOut.Double(newOnHand, false, false) + "  WHERE AnesthMedName ='" + SOut.String(anesthMedName) + "' AND LocationNum = " + SOut.Long(locationNum);
                 DataCore.GetScalar(command);
             }
-            else if (Convert.ToDouble(GetQtyWasted(anesthMedName, dosetimestamp, anestheticMedNum)) != amtwasted)
+            else if (GetQtyWasted(anesthMedName, dosetimestamp, anestheticMedNum) != amtwasted)
             {
                 //update the stock
 
@@ -701,12 +694,9 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             {
                 return Meth.GetString(MethodBase.GetCurrentMethod(), anesthMedName, anestheticRecordNum);
             }
-            string command = "SELECT SUM(QtyGiven) From anesthmedsgiven WHERE AnesthMedName = '" + SOut.String(anesthMedName) + "' AND AnestheticRecordNum = " + anestheticRecordNum + "" +
-                     "";
+            string command = "SELECT SUM(QtyGiven) From anesthmedsgiven WHERE AnesthMedName = '" + SOut.String(anesthMedName) + "' AND AnestheticRecordNum = " + anestheticRecordNum;
 
-            string qtyGiven = DataCore.GetScalar(command).ToString();
-
-            return qtyGiven;
+            return DataCore.GetScalar(command);
 
         }
 
@@ -716,12 +706,9 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             {
                 return Meth.GetString(MethodBase.GetCurrentMethod(), anesthMedName, anestheticRecordNum);
             }
-            string command = "SELECT SUM(QtyWasted) From anesthmedsgiven WHERE AnesthMedName = '" + SOut.String(anesthMedName) + "' AND AnestheticRecordNum = " + anestheticRecordNum + "" +
-                     "";
+            string command = "SELECT SUM(QtyWasted) From anesthmedsgiven WHERE AnesthMedName = '" + SOut.String(anesthMedName) + "' AND AnestheticRecordNum = " + anestheticRecordNum;
 
-            string qtyWasted = DataCore.GetScalar(command).ToString();
-
-            return qtyWasted;
+            return DataCore.GetScalar(command);
 
         }
 
@@ -739,9 +726,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
 
             long AnestheticMedNumber = GetAnesthMedNumber(anesthMedName);
 
-            double total = 0;
-
-            total = qty + qtyOnHand;
+            double total = qty + qtyOnHand;
 
             string command = "UPDATE anesthmedsinventorycount SET QtyOnHand = '" + SOut.Double(total, false, false) + "' WHERE AnestheticMedNum = '" + SOut.Long(AnestheticMedNumber) + "' AND LocationNum = '" + SOut.Long(LocationNum) + "'";
 
@@ -760,7 +745,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
 
             // The dose and wasted amounts go back into stock before the dose row is removed. This
             // keeps the count equal to what it was before the dose was recorded.
-            double qtyOnHand = Convert.ToDouble(GetQtyOnHand(anesthMedName, locationNum)) + QtyGiven + QtyWasted;
+            double qtyOnHand = GetQtyOnHand(anesthMedName, locationNum) + QtyGiven + QtyWasted;
             string command = "UPDATE anesthmedsinventorycount SET QtyOnHand\t\t=\t" + SOut.Double(qtyOnHand) + " WHERE AnesthMedName ='" + SOut.String(anesthMedName) + "' AND LocationNum = '" + SOut.Long(locationNum) + "'";
 
             DataCore.GetScalar(command);
@@ -768,7 +753,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             // The row is matched by name, quantity given, timestamp text and record. Identical
             // duplicate rows are all removed together.
             command = "DELETE FROM anesthmedsgiven WHERE AnesthMedName = '" + SOut.String(anesthMedName) +
-            "' and QtyGiven=" + SOut.Double(QtyGiven, false, false) + " and DoseTimeStamp='" + SOut.String(TimeStamp.ToString()) +
+            "' and QtyGiven=" + SOut.Double(QtyGiven, false, false) + " and DoseTimeStamp='" + SOut.String(TimeStamp) +
             "' AND AnestheticRecordNum = " + SOut.Long(anestheticRecordNum);
 
             DataCore.GetScalar(command);
@@ -781,9 +766,8 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                 Meth.GetVoid(MethodBase.GetCurrentMethod(), anestheticRecordNum, AnesthMedsGiven);
                 return;
             }
-            int pumpNum = Convert.ToInt32(AnesthMedsGiven.PumpNum);
-            // The dose object is used only for its pump number, which must convert to an int.
-            string command = "DELETE FROM anesthpumps WHERE PumpNum = " + SOut.Int(pumpNum) +
+            // The dose object is used only for its pump number.
+            string command = "DELETE FROM anesthpumps WHERE PumpNum = " + SOut.Int(AnesthMedsGiven.PumpNum) +
             " AND AnestheticRecordNum = " + SOut.Long(anestheticRecordNum);
 
             DataCore.GetScalar(command);
@@ -813,7 +797,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             }
 
             // Only this one dose's given and wasted amounts are added back to stock.
-            double qtyOnHand = Convert.ToDouble(GetQtyOnHand(anesthMedName, locationNum)) + QtyGiven + QtyWasted;
+            double qtyOnHand = GetQtyOnHand(anesthMedName, locationNum) + QtyGiven + QtyWasted;
             long AnestheticMedNum = GetAnesthMedNumber(anesthMedName);
             string command = "UPDATE anesthmedsinventorycount SET QtyOnHand\t\t=\t" + SOut.Double(qtyOnHand, false, false) + " WHERE AnesthMedName ='" + SOut.String(anesthMedName) + "' AND LocationNum = '" + SOut.Long(locationNum) + "'";
 
@@ -967,9 +951,8 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                 return;
             }
 
-            string timeStamp = string.Empty;
             // The compact stamp format sorts chronologically when compared as text.
-            timeStamp = MiscData.GetNowDateTime().ToString("yyyyMMddHHmmss");
+            string timeStamp = MiscData.GetNowDateTime().ToString("yyyyMMddHHmmss");
 
             string command = "INSERT INTO anesthinhalagentsgiven(AnestheticRecordNum,InhalAgentName,QtyGiven, O2N2OName, QtyO2N2OGiven,DoseTimeStamp) VALUES('" + SOut.Long(anestheticRecordNum) +
                 "','" + SOut.String(inhalAgentName) +
@@ -1037,9 +1020,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                 Meth.GetVoid(MethodBase.GetCurrentMethod(), pumpMedName, locationNum, pumpNum, qtyonhandold, pumpMedQtyGiven, pumpMedQty, pumpRate, amtwasted, qtyonhandnew, anestheticRecordNum, anesthMedNum, pumpIsRunning, pumpStartTime, pumpEndTime);
                 return;
             }
-            string timeStamp = string.Empty;
             string timeType = AnesthPrefs.GetTimeType();
-            timeType = AnesthPrefs.GetTimeType();
 
             // The anesthMedNum argument is replaced by the number looked up from the drug name.
             // The caller's value is never used.
@@ -1095,9 +1076,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                 return;
             }
 
-            string timeStamp = string.Empty;
             string timeType = AnesthPrefs.GetTimeType();
-            timeType = AnesthPrefs.GetTimeType();
 
             // A pump that is not running gets an end time of start plus the loading interval in
             // minutes. For example, a 30-minute interval gives start + 30 minutes. A running pump
@@ -1107,8 +1086,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                 // Convert.ToDateTime and ToString both use the current culture. The start string
                 // must parse under that culture, and the stored end time takes its format from the
                 // same culture.
-                DateTime _endTime = Convert.ToDateTime(pumpStartTime).AddMinutes(loadingDoseInterval);
-                pumpEndTime = _endTime.ToString();
+                pumpEndTime = Convert.ToDateTime(pumpStartTime).AddMinutes(loadingDoseInterval).ToString();
             }
             else
                 pumpEndTime = pumpStartTime;
@@ -1144,8 +1122,6 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
 
         public static double CalculateTotalPumpDose(long anestheticRecordNum, string anesthMedName, int pumpNum, string pumpStartTime, string pumpEndTime, double pumpMedDose, string pumpRate)
         {
-            double totalDose = 0;
-
             // DateTime.Parse uses the current culture. Strings written with either time-type
             // format must parse back here, or a FormatException reaches the caller.
             DateTime dTstart = DateTime.Parse(pumpStartTime);
@@ -1155,9 +1131,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
 
             double elapsedHours = TS.TotalHours;
 
-            double wgt = 0;
-
-            wgt = AnestheticRecords.GetPatWgtKgs(anestheticRecordNum);
+            double wgt = AnestheticRecords.GetPatWgtKgs(anestheticRecordNum);
 
             int conversionFactor = GetConverstionFactor(anesthMedName);
 
@@ -1167,40 +1141,28 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             // 2 / 10 = 21. The division is done in double because elapsedHours is a double, so a
             // factor of 0 gives infinity rather than an exception. A start equal to the end gives
             // 0.
-            totalDose = elapsedHours * wgt * pumpMedDose / conversionFactor;
-
-            return totalDose;
+            return elapsedHours * wgt * pumpMedDose / conversionFactor;
         }
 
         public static double CalculateTotalLoadingDose(long anestheticRecordNum, string anesthMedName, int pumpNum, string pumpStartTime, string pumpEndTime, double pumpMedDose, int loadingDoseInterval)
         {
-            double totalDose = 0;
-
-            double wgt = 0;
-
-            wgt = AnestheticRecords.GetPatWgtKgs(anestheticRecordNum);
+            double wgt = AnestheticRecords.GetPatWgtKgs(anestheticRecordNum);
 
             int conversionFactor = GetConverstionFactor(anesthMedName);
 
             // A loading dose ignores the times, the interval and the patient weight that were
             // read. It is only the pump quantity divided by the name's factor, so 50 with a factor
             // of 10 gives 5.
-            totalDose = pumpMedDose / conversionFactor;
-
-            return totalDose;
+            return pumpMedDose / conversionFactor;
         }
 
         public static int GetConverstionFactor(string anesthMedName)
         {
-            int conversionFactorTemp = 0;
-
             // The factor is the second space-separated word of the drug name, so "Drug 10 x" gives
             // 10. A name with no space throws IndexOutOfRangeException, and a second word that is
             // not a whole number throws FormatException. Both reach the caller because nothing
             // here catches them.
-            conversionFactorTemp = Convert.ToInt32(anesthMedName.Split(' ')[1]);
-
-            return conversionFactorTemp;
+            return Convert.ToInt32(anesthMedName.Split(' ')[1]);
         }
 
         public static string GetPumpStartTime(long anestheticRecordNum, int pumpNum)
@@ -1210,11 +1172,8 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                 return Meth.GetString(MethodBase.GetCurrentMethod(), anestheticRecordNum, pumpNum);
             }
 
-            string result = string.Empty;
-
             string command = "SELECT PumpStartTime FROM anesthpumps WHERE AnestheticRecordNum = " + SOut.Long(anestheticRecordNum) + " AND PumpNum = " + SOut.Int(pumpNum);
-            result = DataCore.GetScalar(command);
-            return result;
+            return DataCore.GetScalar(command);
         }
 
         public static string GetPumpEndTime(long anestheticRecordNum, int pumpNum)
@@ -1224,11 +1183,8 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
                 return Meth.GetString(MethodBase.GetCurrentMethod(), anestheticRecordNum, pumpNum);
             }
 
-            string result = string.Empty;
-
             string command = "SELECT PumpEndTime FROM anesthpumps WHERE AnestheticRecordNum = " + SOut.Long(anestheticRecordNum) + " AND PumpNum = " + SOut.Int(pumpNum);
-            result = DataCore.GetScalar(command);
-            return result;
+            return DataCore.GetScalar(command);
         }
 
         public static bool IsRunning(long anestheticRecordNum, int pumpNum)
@@ -1237,12 +1193,8 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
             {
                 return Meth.GetBool(MethodBase.GetCurrentMethod(), anestheticRecordNum, pumpNum);
             }
-            bool result = false;
-
             string command = "SELECT PumpIsRunning FROM anesthpumps WHERE AnestheticRecordNum = " + SOut.Long(anestheticRecordNum) + " AND PumpNum = " + SOut.Int(pumpNum);
-            result = SIn.Bool(DataCore.GetScalar(command));
-
-            return result;
+            return SIn.Bool(DataCore.GetScalar(command));
         }
 
         public static void SetPumpStatus(long anestheticRecordNum, int pumpNum, bool pumpIsRunning)
@@ -1345,7 +1297,6 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
 
             string endTime = string.Empty;
             string timeType = AnesthPrefs.GetTimeType();
-            timeType = AnesthPrefs.GetTimeType();
             if (timeType == "TimeStandard")
             {
                 endTime = MiscData.GetNowDateTime().ToString("MM/dd/yyyy HH:mm:ss tt");
@@ -1491,9 +1442,7 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
 
             long LocationNum = AnesthLocations.GetLocationNumByLocationName(locationName);
             string command = "SELECT ShowHiddenMeds from anesthlocation WHERE LocationNum = '" + SOut.Long(LocationNum) + "'";
-            string AnesthShowHiddenMeds = DataCore.GetScalar(command);
-
-            return SIn.Bool(AnesthShowHiddenMeds);
+            return SIn.Bool(DataCore.GetScalar(command));
         }
 
         ///<summary></summary>
@@ -1513,22 +1462,16 @@ DEASchedule, isEmergencyMed, isInhalAgent, isOralMed, isPumpMed, Hidden);
 
         public static string GetAnesthMedName(int quickButtonClicked, long locationNum)
         {
-            string AnestheticMedName = string.Empty;
-
             // The column name is built from the button number, so button 3 reads QuickButton3, and
             // GetAnesthMedDose reads Dose3.
             string command = "SELECT QuickButton" + quickButtonClicked.ToString() + " FROM anesthquickbuttons WHERE LocationNum = " + locationNum.ToString();
-            AnestheticMedName = DataCore.GetScalar(command);
-            return AnestheticMedName;
+            return DataCore.GetScalar(command);
         }
 
         public static double GetAnesthMedDose(int quickButtonClicked, long locationNum)
         {
-            double AnestheticMedDose = 0;
-
             string command = "SELECT Dose" + quickButtonClicked.ToString() + " FROM anesthquickbuttons WHERE LocationNum = " + locationNum.ToString();
-            AnestheticMedDose = Convert.ToDouble(DataCore.GetScalar(command));
-            return AnestheticMedDose;
+            return Convert.ToDouble(DataCore.GetScalar(command));
         }
     }
 }
