@@ -189,8 +189,7 @@ namespace TalroLio {
 			string command = "SELECT LocationNum FROM anesthlocation WHERE LocationName = '"+DataConnectionBase.SOut.String(locationName)+"'";
 
 			// Convert.ToInt64 turns a null scalar into 0, so a name that is not found gives 0.
-			long num = Convert.ToInt64(DataCore.GetScalar(command));
-			return num;
+			return Convert.ToInt64(DataCore.GetScalar(command));
 		}
 
 		public static long GetLocationNum(long provNum) {
@@ -200,8 +199,7 @@ namespace TalroLio {
 
 			string command = "SELECT LocationNum FROM anesthprovider WHERE ProviderNum = '" + DataConnectionBase.SOut.Long(provNum) + "'";
 
-			long num = Convert.ToInt64(DataCore.GetScalar(command));
-			return num;
+			return Convert.ToInt64(DataCore.GetScalar(command));
 		}
 
 		public static long GetLocationNumByLocationName(string locationName){
@@ -275,8 +273,7 @@ namespace TalroLio {
 
 			string command = "SELECT ProviderNum FROM anesthprovider WHERE LocationNum = '" + DataConnectionBase.SOut.Long(locationNum) + "'";
 
-			long num = Convert.ToInt64(DataCore.GetScalar(command));
-			return num;
+			return Convert.ToInt64(DataCore.GetScalar(command));
 		}
 
 		public static bool IsProvider(long provNum, long locationNum) {
@@ -362,9 +359,7 @@ namespace TalroLio {
 			string command="SELECT ProvNum FROM provider WHERE Abbr = '"+SOut.String(abbr)+"'";
 			// Unlike GetAnesthProviderNum, a failed conversion here is not caught and reaches the
 			// caller.
-			long num=Convert.ToInt64(DataCore.GetScalar(command));
-
-			return num;
+			return Convert.ToInt64(DataCore.GetScalar(command));
 		}
 
 
@@ -402,18 +397,12 @@ namespace TalroLio {
 		}
 
 		public static long GetLocationCount() {
-			long num = 0;
-			
 			List<AnesthLocation> locations = AnesthMeds.CreateObjects();
-			num = locations.Count;
-			
-			return num;
+			return locations.Count;
 		}
 
 		public static long GetSupplierIDNum(long locationNum) {
-			long num = locationNum;
-
-			return num;
+			return locationNum;
 		}
 	}
 }
