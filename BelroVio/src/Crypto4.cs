@@ -34,9 +34,9 @@ namespace BelroVio
             tripleDES.Mode = CipherMode.ECB;
             tripleDES.Padding = PaddingMode.PKCS7;
             ICryptoTransform transform = tripleDES.CreateDecryptor();
-            byte[] cryptedbytes = transform.TransformFinalBlock(data, 0, data.Length);
+            byte[] decryptedBytes = transform.TransformFinalBlock(data, 0, data.Length);
             tripleDES.Clear();
-            return Encoding.UTF8.GetString(cryptedbytes);
+            return Encoding.UTF8.GetString(decryptedBytes);
         }
     }
 }
